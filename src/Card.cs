@@ -1,7 +1,7 @@
 using UnityEngine;
 using Holoville.HOTween;
 
-public class Card : MonoBehaviour {
+public class Card : MonoBehaviour, IToucher {
 	public int id;
 	public CardState state;
 	public bool draggable;
@@ -194,13 +194,17 @@ public class Card : MonoBehaviour {
   		}
   	}
   	  	
+	public void OnTouchBegin () {
+		OnMouseDown();
+	}
+	
 	public void OnMouseDown () {
 		// Guards against a second press while one is already being handled.
 		if (Data.mouseDown) return;
 		Data.mouseDown = true;
 		Data.buzzed = false;
 		
-		if (Data.game.state == GameState.IDLE && ! Data.playerDragging) {
+		if (Data.game.state == GameState.WAIT && ! Data.playerDragging) {
 			if (state == CardState.FLIPPED || state == CardState.INLINE_EDGE) {
 				if (state == CardState.INLINE_EDGE) {
 					Data.draggedFromLine = true;

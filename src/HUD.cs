@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using easyIcon;
-
 /// <summary>
 /// Debug overlay showing frame rate and drag state read from Data.
 /// </summary>

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Holoville.HOTween;
 
-using easyIcon;
-
 /// <summary>
 /// A chain of cards in the ring; slots[0] and the last card are the ends that joins happen at.
 /// </summary>

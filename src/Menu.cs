@@ -1,6 +1,5 @@
 using UnityEngine;
 using GooglePlayGames;
-using GooglePlayGames.BasicApi;
 using UnityEngine.SocialPlatforms;
 
 public class Menu : MonoBehaviour {

@@ -1,0 +1,48 @@
+public enum ButtonType {
+	NORMAL,
+	TOGGLE,
+	GHOST
+}
+
+public enum CardState {
+	HIDDEN,
+	IN_DECK,
+	DEALING,
+	FLIPPING,
+	FLIPPED,
+	FLOPPING,
+	MOVE_BACK_FLIPPED,
+	MOVE_BACK_LINE,
+	DRAGGING,
+	INLINE_EDGE,
+	INLINE_FIXED
+}
+
+public enum GameState {
+	INIT,
+	START,
+	WAIT,
+	DEAL,
+	SLIDE,
+	FLIP,
+	BACKFLIP,
+	REFLOP,
+	DRAGGING,
+	BACK_TO_FLIP,
+	BACK_TO_LINE,
+	POPUP,
+	END,
+	WIN,
+	LOSE
+}
+
+public enum SfxSample {
+	DEAL,
+	PICK,
+	PICKUP2,
+	TOLINE,
+	TOBACK,
+	JOKER,
+	SHUFFLE,
+	PAH
+}
