@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -13,14 +15,13 @@ using Xunit;
 /// The finger touches world points through the camera, as a user's finger on the screen.
 /// </summary>
 public abstract class Harness {
+	static readonly Dictionary<FieldInfo, object> start = typeof(Data).GetFields(BindingFlags.Static | BindingFlags.Public)
+		.Where(f => !f.IsLiteral).ToDictionary(f => f, f => f.GetValue(null));
 	protected readonly StringWriter console = new StringWriter();
 	Vector2 finger;
 
 	protected Harness() {
-		foreach (FieldInfo f in typeof(Data).GetFields(BindingFlags.Static | BindingFlags.Public)) {
-			if (!f.IsLiteral) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-		}
-		typeof(Data).TypeInitializer.Invoke(null, null);
+		foreach (KeyValuePair<FieldInfo, object> field in start) field.Key.SetValue(null, field.Value);
 		Console.SetOut(console);
 		Answer();
 		Scene.Build();
@@ -52,6 +53,13 @@ public abstract class Harness {
 	protected void Press(GameObject _button) {
 		Touch(_button.transform.position);
 		Release();
+	}
+
+	/// <summary>Start, and wait until the round is dealt.</summary>
+	protected void StartRound() {
+		Wait(1);
+		Press(Data.menu.startButton.gameObject);
+		Wait(6);
 	}
 
 	protected static GameObject Button(string _name) => Data.menu.transform.FindChild(_name).gameObject;

@@ -134,15 +134,15 @@ namespace UnityEngine {
 			}
 		}
 
-		/// <summary>The screen: every shown sprite or text, front-most first, as name, sprite name or
+		/// <summary>The screen: every shown sprite or visible text, front-most first, as name, sprite name or
 		/// "text", and screen x y; then the GUI labels of the last OnGUI pass.</summary>
 		public static string Look() {
 			var shown = new List<(float depth, string line)>();
 			foreach (GameObject o in Objects()) {
 				if (!Camera.main.Shows(o)) continue;
 				string what = o.GetComponent<SpriteRenderer>()?.sprite?.name;
-				string text = o.GetComponent<TextMesh>()?.text;
-				if (!string.IsNullOrEmpty(text)) what = "\"" + text + "\"";
+				TextMesh text = o.GetComponent<TextMesh>();
+				if (!string.IsNullOrEmpty(text?.text) && text.color.a > 0) what = "\"" + text.text + "\"";
 				if (what == null) continue;
 				Vector3 s = Camera.main.WorldToScreenPoint(o.transform.position);
 				shown.Add((s.z, string.Format(CultureInfo.InvariantCulture, "{0} {1} {2:0} {3:0}", o.name, what, s.x, s.y)));

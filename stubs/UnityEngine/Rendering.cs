@@ -33,7 +33,7 @@ namespace UnityEngine {
 
 	public class TextMesh : Component {
 		public string text;
-		public Color color;
+		public Color color = new Color(1, 1, 1, 1);
 	}
 
 	public struct LayerMask {
