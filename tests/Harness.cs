@@ -62,6 +62,47 @@ public abstract class Harness {
 		Wait(6);
 	}
 
+	/// <summary>A point on the ring at that angle.</summary>
+	protected static Vector3 Ring(float _angle) => new Vector3(106 * Mathf.Cos(_angle * Mathf.Deg2Rad), 106 * Mathf.Sin(_angle * Mathf.Deg2Rad), -100);
+
+	/// <summary>Takes the card with a finger (a line's end card on its outer side, clear of its
+	/// neighbour), moves the card's centre through the points, lets go, and waits for the deal.</summary>
+	protected void Drag(CardObject _card, params Vector3[] _points) {
+		Card card = _card.GetCard();
+		Vector3 centre = _card.card.transform.position;
+		Vector3 grab = card.line >= 0 ? Ring(card.targetAngle - card.edge * 8) : centre;
+		Touch(grab);
+		foreach (Vector3 point in _points) Move(point + grab - centre);
+		Release();
+		Wait(2);
+	}
+
+	protected static int OtherColour(int _suit) => (_suit >> 1) == 0 ? 2 : 0;
+
+	/// <summary>Arranges the cards: gives one another suit and rank wherever the game keeps it.</summary>
+	protected static CardObject Arrange(CardObject _card, int _suit, int _rank) {
+		CardObject arranged = new CardObject(_card.card, _suit, _rank);
+		List<CardObject>[] lists = { Data.game.items, Data.game.flop, Data.game.flip, Data.game.slots };
+		foreach (List<CardObject> list in lists.Concat(Data.lines.Select(l => l.slots))) {
+			for (int i = 0; i < list.Count; i++) if (list[i].card == _card.card) list[i] = arranged;
+		}
+		return arranged;
+	}
+
+	/// <summary>Arranges the end of a deal: the deck, the slots but slot 0 and the lines but _keep go
+	/// to the end of line _into.</summary>
+	protected static void Gather(int _into, int _keep = -1) {
+		List<CardObject> rest = Data.game.flop.Concat(Data.game.slots.Skip(1)).ToList();
+		Data.game.flop.Clear();
+		Data.game.slots.RemoveRange(1, Data.game.slots.Count - 1);
+		foreach (Line line in Data.lines.Where(l => l.id != _into && l.id != _keep)) {
+			rest.AddRange(line.slots);
+			line.slots.Clear();
+		}
+		rest.ForEach(Data.lines[_into].addLast);
+		Wait(1);
+	}
+
 	protected static GameObject Button(string _name) => Data.menu.transform.FindChild(_name).gameObject;
 
 	protected static void Key(KeyCode _key) => PlayerLoop.Frame(null, default, _key);
