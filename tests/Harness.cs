@@ -79,6 +79,14 @@ public abstract class Harness {
 
 	protected static int OtherColour(int _suit) => (_suit >> 1) == 0 ? 2 : 0;
 
+	protected static float FirstAngle(int _line) => Data.lines[_line].getFirst().GetCard().targetAngle;
+
+	/// <summary>Slot 0's card, arranged to join the line's first end (rank one below, other colour).</summary>
+	protected static CardObject BeforeFirst(int _line) {
+		CardObject first = Data.lines[_line].getFirst();
+		return Arrange(Data.game.slots[0], OtherColour(first.suit), (first.rank + 12) % 13);
+	}
+
 	/// <summary>Arranges the cards: gives one another suit and rank wherever the game keeps it.</summary>
 	protected static CardObject Arrange(CardObject _card, int _suit, int _rank) {
 		CardObject arranged = new CardObject(_card.card, _suit, _rank);
@@ -103,7 +111,7 @@ public abstract class Harness {
 		Wait(1);
 	}
 
-	protected static GameObject Button(string _name) => Data.menu.transform.FindChild(_name).gameObject;
+	protected static GameObject Child(string _name) => Data.menu.transform.FindChild(_name).gameObject;
 
 	protected static void Key(KeyCode _key) => PlayerLoop.Frame(null, default, _key);
 

@@ -8,13 +8,6 @@ public class PlayTests : Harness {
 	static TextMesh PointsLabel => Data.points.GetComponent<TextMesh>();
 	static bool Shown(Button _button) => _button.gameObject.activeInHierarchy;
 
-	/// <summary>Slot 0's card, arranged to join the line's first end (rank one below, other colour).</summary>
-	static CardObject BeforeFirst(int _line) {
-		CardObject first = Data.lines[_line].getFirst();
-		return Arrange(Data.game.slots[0], OtherColour(first.suit), (first.rank + 12) % 13);
-	}
-
-	static float FirstAngle(int _line) => Data.lines[_line].getFirst().GetCard().targetAngle;
 	static float LastAngle(int _line) => Data.lines[_line].getLast().GetCard().targetAngle;
 
 	[Fact]
