@@ -111,6 +111,10 @@ public abstract class Harness {
 		Wait(1);
 	}
 
+	protected static bool Shown(Button _button) => _button.gameObject.activeInHierarchy;
+
+	protected static TextMesh ScoreLabel => Data.score.GetComponent<TextMesh>();
+
 	protected static GameObject Child(string _name) => Data.menu.transform.FindChild(_name).gameObject;
 
 	protected static void Key(KeyCode _key) => PlayerLoop.Frame(null, default, _key);

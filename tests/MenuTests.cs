@@ -4,8 +4,6 @@ using UnityEngine;
 using Xunit;
 
 public class MenuTests : Harness {
-	static bool Shown(Button _button) => _button.gameObject.activeInHierarchy;
-
 	[Fact]
 	public void GivingUpAsksAndYesReturnsToTheTitle() {
 		StartRound();
@@ -22,7 +20,7 @@ public class MenuTests : Harness {
 		Assert.All(Data.game.items, c => Assert.Equal(CardState.INLINE_FIXED, c.GetCard().state));
 		Assert.True(Shown(Data.menu.startButton) && Shown(Data.menu.leaderboardButton) && !Shown(Data.menu.exitButton));
 		Assert.True(Data.menu.snake.activeInHierarchy && Child("Logo").activeInHierarchy);
-		Assert.Equal("", Data.score.GetComponent<TextMesh>().text);
+		Assert.Equal("", ScoreLabel.text);
 	}
 
 	[Fact]
@@ -49,7 +47,7 @@ public class MenuTests : Harness {
 		Assert.Empty(Data.game.flip);
 		Assert.Equal(44, Data.game.flop.Count);
 		Assert.All(Data.lines, l => Assert.Single(l.slots));
-		Assert.Equal("", Data.score.GetComponent<TextMesh>().text);
+		Assert.Equal("", ScoreLabel.text);
 	}
 
 	[Fact]

@@ -4,9 +4,7 @@ using UnityEngine;
 using Xunit;
 
 public class PlayTests : Harness {
-	static TextMesh ScoreLabel => Data.score.GetComponent<TextMesh>();
 	static TextMesh PointsLabel => Data.points.GetComponent<TextMesh>();
-	static bool Shown(Button _button) => _button.gameObject.activeInHierarchy;
 
 	static float LastAngle(int _line) => Data.lines[_line].getLast().GetCard().targetAngle;
 
@@ -51,7 +49,7 @@ public class PlayTests : Harness {
 		Assert.Equal(end.card, Data.lines[2].getLast().card);
 		Assert.Equal(2, Data.lines[1].slots.Count);
 		Assert.Equal(20 + 120 - 50, Data.score.scoreTarget);
-		Assert.Equal(gin.Separator(20 + 120 - 50), ScoreLabel.text);
+		Assert.Equal("90", ScoreLabel.text);
 		Assert.Equal("", Data.score.bonusLabel.text);
 	}
 

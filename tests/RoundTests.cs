@@ -3,8 +3,6 @@ using UnityEngine;
 using Xunit;
 
 public class RoundTests : Harness {
-	static bool Shown(Button _button) => _button.gameObject.activeInHierarchy;
-
 	[Fact]
 	public void StartDealsOneCardALineAndFillsTheSlots() {
 		StartRound();
@@ -16,7 +14,7 @@ public class RoundTests : Harness {
 		Assert.True(Shown(Data.menu.exitButton) && Shown(Data.menu.dealButton));
 		Assert.False(Shown(Data.menu.startButton) || Shown(Data.menu.leaderboardButton));
 		Assert.False(Data.menu.snake.activeInHierarchy || Data.menu.transform.FindChild("Logo").gameObject.activeInHierarchy);
-		Assert.Equal("", Data.score.GetComponent<TextMesh>().text);
+		Assert.Equal("", ScoreLabel.text);
 		Assert.Equal("", Data.score.bonusLabel.text);
 	}
 
@@ -25,7 +23,7 @@ public class RoundTests : Harness {
 		StartRound();
 		CardObject first = Data.game.slots[0];
 		Press(Data.menu.dealButton.gameObject);
-		Assert.Equal("-5", Data.score.GetComponent<TextMesh>().text);
+		Assert.Equal("-5", ScoreLabel.text);
 		Assert.Equal("", Data.score.bonusLabel.text);
 		Wait(2);
 		Assert.Equal(new[] { first.card }, Data.game.flip.Select(c => c.card));

@@ -7,8 +7,7 @@ using System.Linq;
 
 namespace UnityEngine {
 	public class Texture2D : Object {
-		public readonly int width, height;
-		public Texture2D(int _width, int _height) { width = _width; height = _height; }
+		public Texture2D(int _width, int _height) { }
 	}
 
 	/// <summary>A sprite's size in pixels; one pixel is one world unit.</summary>
