@@ -255,7 +255,7 @@ public class Card : MonoBehaviour, IToucher {
 		if (radius > 42 && radius < 170) {
 			int nope = 0;
 			for (int i = 0; i < 4; i++) {
-				if (Data.lines[i].slots.Count == 0) continue;
+				if (Data.lines[i].slots.Count == 0) { nope++; continue; }
 				
 				CardObject LF = Data.lines[i].getFirst();
 				CardObject LL = Data.lines[i].getLast();

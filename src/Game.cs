@@ -57,10 +57,9 @@ public class Game : MonoBehaviour {
 	public DataList<CardObject> slots;
 		
 	public void shuffle() {
-		// Fisher-Yates variant: j is at least 1, so each card always swaps with a later one and
-		// never stays put (Sattolo-style), i.e. only cyclic permutations are produced.
+		// Fisher-Yates: each card swaps with itself or a later one, so every order is equally likely.
 		for (int i = 0; i < 51; ++i) {
-			int j = (1 + Random.Range(0, 52 - i - 1));
+			int j = Random.Range(0, 52 - i);
 			CardObject tmp = items[i];
 			items[i] = items[i + j];
 			items[i + j] = tmp;

@@ -3,7 +3,7 @@ using UnityEngine;
 public class PopupScreen : MonoBehaviour {
 	void Start () {
 		gameObject.AddComponent<BoxCollider2D>();
-		// Scales the height for aspect against a 512x320 reference.
+		// Scales the height for aspect against a 512x320 reference; 1 on a 320x512 screen.
 		gameObject.transform.localScale = new Vector3(1.25f, Screen.height * 320f / (Screen.width * 512f), 1f);
 	}
 	

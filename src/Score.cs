@@ -59,10 +59,10 @@ public class Score : MonoBehaviour {
 		}
 			
 		if (_a < 0) {
-			// Penalties apply at once with no counting up; gains only raise scoreTarget and Update
-			// counts toward it.
+			// Penalties apply at once with no counting up, keeping any gain still being counted;
+			// gains only raise scoreTarget and Update counts toward it.
 			scoreCounter += _a;
-			scoreTarget = scoreCounter;
+			scoreTarget += _a;
 			scoreLabel.text = gin.Separator(scoreCounter);
 		}
 		else {

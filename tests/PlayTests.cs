@@ -109,6 +109,11 @@ public class PlayTests : Harness {
 		Assert.Equal("1,250", ScoreLabel.text);
 		Data.score.AddPoints(-5);
 		Assert.Equal("1,245", ScoreLabel.text);
+		Data.score.AddPoints(100);
+		PlayerLoop.Frame();
+		Data.score.AddPoints(-5);
+		Wait(2);
+		Assert.Equal("1,440", ScoreLabel.text);
 	}
 
 	[Fact]

@@ -16,6 +16,11 @@ public class RoundTests : Harness {
 		Assert.False(Data.menu.snake.activeInHierarchy || Data.menu.transform.FindChild("Logo").gameObject.activeInHierarchy);
 		Assert.Equal("", ScoreLabel.text);
 		Assert.Equal("", Data.score.bonusLabel.text);
+		Assert.Contains(Enumerable.Range(0, 30), _ => {
+			CardObject[] before = Data.game.items.ToArray();
+			Data.game.shuffle();
+			return before.Where((c, k) => c.card == Data.game.items[k].card).Any();
+		});
 	}
 
 	[Fact]
