@@ -13,7 +13,7 @@ public class RoundTests : Harness {
 		Assert.Equal(GameState.WAIT, Data.game.state);
 		Assert.True(Shown(Data.menu.exitButton) && Shown(Data.menu.dealButton));
 		Assert.False(Shown(Data.menu.startButton) || Shown(Data.menu.leaderboardButton));
-		Assert.False(Data.menu.snake.activeInHierarchy || Data.menu.transform.FindChild("Logo").gameObject.activeInHierarchy);
+		Assert.False(Data.menu.snake.activeInHierarchy || Child("Logo").activeInHierarchy);
 		Assert.Equal("", ScoreLabel.text);
 		Assert.Equal("", Data.score.bonusLabel.text);
 		Assert.Contains(Enumerable.Range(0, 30), _ => {

@@ -17,11 +17,11 @@ public class TitleTests : Harness {
 			Assert.Equal(106, Mathf.Sqrt(p.x * p.x + p.y * p.y), 2);
 			Assert.True(cards[i].rotationZ > angles[i] + 1);
 		}
-		Assert.True(Data.menu.startButton.gameObject.activeInHierarchy);
-		Assert.True(Data.menu.leaderboardButton.gameObject.activeInHierarchy);
-		Assert.False(Data.menu.exitButton.gameObject.activeInHierarchy);
-		Assert.False(Data.menu.dealButton.gameObject.activeInHierarchy);
-		Assert.False(Data.menu.undoButton.gameObject.activeInHierarchy);
+		Assert.True(Shown(Data.menu.startButton));
+		Assert.True(Shown(Data.menu.leaderboardButton));
+		Assert.False(Shown(Data.menu.exitButton));
+		Assert.False(Shown(Data.menu.dealButton));
+		Assert.False(Shown(Data.menu.undoButton));
 		Assert.Single(Regex.Matches(console.ToString(), "interstitial shown"));
 	}
 }
