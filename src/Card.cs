@@ -257,20 +257,20 @@ public class Card : MonoBehaviour, IToucher {
 			for (int i = 0; i < 4; i++) {
 				if (Data.lines[i].slots.Count == 0) { nope++; continue; }
 				
-				CardObject LF = Data.lines[i].getFirst();
-				CardObject LL = Data.lines[i].getLast();
-				CardObject DR = Data.game.items[id];
+				CardObject lineFirst = Data.lines[i].getFirst();
+				CardObject lineLast = Data.lines[i].getLast();
+				CardObject dragged = Data.game.items[id];
 				float angleCur = rotationZ + 90;
-				float angleA = LF.GetCard().targetAngle;
+				float angleA = lineFirst.GetCard().targetAngle;
 				// Each line end has a 20-degree catch zone: the first card's angle plus 20, or the
 				// last card's angle minus 20.
-				float angleB = LF.GetCard().targetAngle + 20;
+				float angleB = lineFirst.GetCard().targetAngle + 20;
 				if (angleA < -180) angleA += 360;
 				if (angleA >= 180) angleA -= 360;
 				if (angleB < -180) angleB += 360;
 				if (angleB >= 180) angleB -= 360;
-				float angleC = LL.GetCard().targetAngle - 20;
-				float angleD = LL.GetCard().targetAngle;
+				float angleC = lineLast.GetCard().targetAngle - 20;
+				float angleD = lineLast.GetCard().targetAngle;
 				if (angleC < -180) angleC += 360;
 				if (angleC >= 180) angleC -= 360;
 				if (angleD < -180) angleD += 360;
@@ -281,10 +281,10 @@ public class Card : MonoBehaviour, IToucher {
 				if (angleCur > angleA && angleCur < angleB || (angleA > 90f && angleB < -90f && (angleCur > angleA || angleCur < angleB))) {
 					// suit >> 1 groups suits in pairs as colours, so the card must come from the
 					// other pair.
-					if ( (DR.suit >> 1) != (LF.suit >> 1) ) {
+					if ( (dragged.suit >> 1) != (lineFirst.suit >> 1) ) {
 						// Ranks must be adjacent, and -12 wraps King to Ace, so the sequence is
 						// circular.
-						if ( (LF.rank - DR.rank == 1) || (LF.rank - DR.rank == -12) ) {
+						if ( (lineFirst.rank - dragged.rank == 1) || (lineFirst.rank - dragged.rank == -12) ) {
 							if (!Data.buzzed) buzz();
 							Data.lineValid = i;
 							Data.edgeValid = -1;
@@ -295,8 +295,8 @@ public class Card : MonoBehaviour, IToucher {
 					}
 				} else
 				if (angleCur > angleC && angleCur < angleD || (angleC > 90f && angleD < -90f && (angleCur > angleC || angleCur < angleD))) {
-					if ( (DR.suit >> 1) != (LL.suit >> 1) ) {
-						if ( (LL.rank - DR.rank == -1) || (LL.rank - DR.rank == 12) ) {
+					if ( (dragged.suit >> 1) != (lineLast.suit >> 1) ) {
+						if ( (lineLast.rank - dragged.rank == -1) || (lineLast.rank - dragged.rank == 12) ) {
 							if (!Data.buzzed) buzz();
 							Data.lineValid = i;
 							Data.edgeValid = 1;
@@ -326,7 +326,7 @@ public class Card : MonoBehaviour, IToucher {
 				if (Data.draggedFromLine) {
 					// The move base score is 20 per card across both lines, e.g. 3 + 4 cards gives
 					// 140.
-					int punt = (Data.lines[Data.draggedCardLine].slots.Count + Data.lines[Data.lineValid].slots.Count) * 20;
+					int points = (Data.lines[Data.draggedCardLine].slots.Count + Data.lines[Data.lineValid].slots.Count) * 20;
 			
 					CardObject saved;
 					// A full-line move transfers every card, one at a time, each taken from the
@@ -364,9 +364,9 @@ public class Card : MonoBehaviour, IToucher {
 						// points instead.
 						Data.bonus = 0;
 						Data.score.bonusLabel.text = string.Empty;
-						punt = -50;
+						points = -50;
 					}
-					Data.score.AddPoints(punt);
+					Data.score.AddPoints(points);
 				} else {
 					CardObject _slot = Data.game.slots[this.slot];
 					Data.game.slots.RemoveAt(this.slot);
@@ -379,7 +379,7 @@ public class Card : MonoBehaviour, IToucher {
 			} else
 			if (Data.edgeValid == 1) {
 				if (Data.draggedFromLine) {
-					int punt = (Data.lines[Data.draggedCardLine].slots.Count + Data.lines[Data.lineValid].slots.Count) * 20;
+					int points = (Data.lines[Data.draggedCardLine].slots.Count + Data.lines[Data.lineValid].slots.Count) * 20;
 					
 					CardObject saved;
 					int numOfCards = (Data.auto) ? Data.lines[Data.draggedCardLine].slots.Count : 1;
@@ -412,9 +412,9 @@ public class Card : MonoBehaviour, IToucher {
 					} else {
 						Data.bonus = 0;
 						Data.score.bonusLabel.text = string.Empty;
-						punt = -50;
+						points = -50;
 					}
-					Data.score.AddPoints(punt);			
+					Data.score.AddPoints(points);			
 				} else {
 					CardObject _slot = Data.game.slots[this.slot];
 					Data.game.slots.RemoveAt(this.slot);

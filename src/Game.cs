@@ -312,14 +312,14 @@ public class Game : MonoBehaviour {
 			return false;
 		}
 		
-		bool flag = false;
+		bool tweening = false;
 		foreach (CardObject item in items) {
 			if(HOTween.IsTweening(item.GetCard().id)) {
-				flag = true;
+				tweening = true;
 				break;
 			}
 		}
-		return flag;
+		return tweening;
 	}
 	
 	void linesUpdate() {
@@ -329,20 +329,20 @@ public class Game : MonoBehaviour {
 			return;	
 		}
 		
-		List<int> avialableLines = new List<int>();
+		List<int> availableLines = new List<int>();
 		for (int i = 0; i < 4; ++i) {
 			if (Data.lines[i].slots.Count > 0) {
-				avialableLines.Add(i);
+				availableLines.Add(i);
 			}
 		}
 		
 		// End checks run only once every card sits in a line.
 		if (flop.Count == 0 && flip.Count == 0 && slots.Count == 0) {
-			if (avialableLines.Count == 2) {
-				CardObject line0_first = Data.lines[avialableLines[0]].getFirst();
-				CardObject line0_last = Data.lines[avialableLines[0]].getLast();
-				CardObject line1_first = Data.lines[avialableLines[1]].getFirst();
-				CardObject line1_last = Data.lines[avialableLines[1]].getLast();
+			if (availableLines.Count == 2) {
+				CardObject line0_first = Data.lines[availableLines[0]].getFirst();
+				CardObject line0_last = Data.lines[availableLines[0]].getLast();
+				CardObject line1_first = Data.lines[availableLines[1]].getFirst();
+				CardObject line1_last = Data.lines[availableLines[1]].getLast();
 				
 				bool lose = true;
 				// suit / 2 groups suits into pairs 0-1 and 2-3; a join needs different groups and
@@ -379,7 +379,7 @@ public class Game : MonoBehaviour {
 				}
 			}
 
-			if (avialableLines.Count == 1 && !cardsTweening()) {
+			if (availableLines.Count == 1 && !cardsTweening()) {
 				foreach (Line line in Data.lines) {
 					line.winAngles();
 				}
@@ -415,18 +415,18 @@ public class Game : MonoBehaviour {
 							+ Data.lines[2].size + Data.lines[3].size;
 			float linesSumAngle = linesSum * 5f;
 		
-			// avialableLines is never empty here while at least one line holds a card; with zero
+			// availableLines is never empty here while at least one line holds a card; with zero
 			// lines this would divide by zero.
-			float freeAngle = (360f - linesSumAngle) / avialableLines.Count;
+			float freeAngle = (360f - linesSumAngle) / availableLines.Count;
 			
 			// Line 0 is centred on the top by starting half its width to the left; each following
 			// non-empty line is placed one width plus one gap further clockwise.
-			float angleOfset = Data.lines[0].size * 5f / 2f;
+			float angleOffset = Data.lines[0].size * 5f / 2f;
 			for (int i = 0; i < 4; ++i) {
-				Data.lines[i].angleOfset = angleOfset;
+				Data.lines[i].angleOffset = angleOffset;
 				if (Data.lines[i].slots.Count > 0) {
-					angleOfset -= Data.lines[i].size * 5f;
-					angleOfset -= freeAngle;
+					angleOffset -= Data.lines[i].size * 5f;
+					angleOffset -= freeAngle;
 				}
 			}
 			

@@ -94,8 +94,8 @@ public class Menu : MonoBehaviour {
     /// runnable takes no arguments.
     /// </summary>
     private void showToastOnUiThread(string toastString) {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         this.toastString = toastString;
         currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(showToast));
     }

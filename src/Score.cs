@@ -49,9 +49,9 @@ public class Score : MonoBehaviour {
 	}
 	
 	public void AddPoints(int _a) {
-		string plusSimbol = string.Empty;
+		string plusSymbol = string.Empty;
 		if (_a > 0) {
-			plusSimbol = "+";
+			plusSymbol = "+";
 			
 			// Every gain raises the multiplier first, so the first gain counts x1, the second x2,
 			// and so on.
@@ -69,7 +69,7 @@ public class Score : MonoBehaviour {
 			scoreTarget += _a * (Data.bonus == 0 ? 1 : Data.bonus);
 		}
 	
-		Data.points.tweenPoint(plusSimbol + _a.ToString(), (_a > 0));
+		Data.points.tweenPoint(plusSymbol + _a.ToString(), (_a > 0));
 	}
 	
 	void Update() {
