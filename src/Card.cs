@@ -145,17 +145,13 @@ public class Card : MonoBehaviour, IToucher {
 	
 	void buzz () {
 		try {		//Vibration
-			AndroidJavaClass activityClass = null;
-			AndroidJavaObject activity = null;
-			AndroidJavaObject vibrator = null;
-			
-			activityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			AndroidJavaClass activityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			
 			if (activityClass != null) {
-				activity = activityClass.GetStatic<AndroidJavaObject>("currentActivity");
+				AndroidJavaObject activity = activityClass.GetStatic<AndroidJavaObject>("currentActivity");
 				
 				if (activity != null) {
-					vibrator = activity.Call<AndroidJavaObject>("getSystemService", "vibrator");
+					AndroidJavaObject vibrator = activity.Call<AndroidJavaObject>("getSystemService", "vibrator");
 					if (vibrator != null) {
 						vibrator.Call("vibrate", Data.vibraTime);
 						vibrator.Dispose();

@@ -9,7 +9,7 @@ public class HUD : MonoBehaviour {
 	public void OnGUI() {
 		GUI.skin = skin;
 		
-		GUILayout.BeginArea(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height));
+		GUILayout.BeginArea(new Rect(0f, 0f, Screen.width, Screen.height));
 		
 		GUILayout.BeginVertical(skin.GetStyle("Debug"));
 		

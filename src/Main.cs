@@ -22,7 +22,7 @@ public class Main : MonoBehaviour {
 		Data.cardSpritesShader = Resources.Load("Card Shader", typeof(Shader)) as Shader;
 
 		// Ratio of the screen aspect to a 480x320 reference; 1 on a 320x480 screen.
-		Data.diffRatio = (float)Screen.height * 320f / (Screen.width * 480f);
+		Data.diffRatio = Screen.height * 320f / (Screen.width * 480f);
 	}
 	
 	void Start() {
