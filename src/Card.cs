@@ -23,14 +23,14 @@ public class Card : MonoBehaviour, IToucher {
 		id = _id;
 		sr = gameObject.AddComponent<SpriteRenderer>();
 		sr.sprite = Data.cardSprites[System.Array.IndexOf(Data.cardSpritesNames, "Card_52")];
-		gameObject.transform.localScale = new Vector3(0.45f,-0.45f,1);
+		gameObject.transform.localScale = new Vector3(Data.cardScale,-Data.cardScale,1);
 		gameObject.GetComponent<Renderer>().material = Data.cardSpritesMaterial;
 		gameObject.GetComponent<Renderer>().material.shader = Data.cardSpritesShader;
 		box = gameObject.AddComponent<BoxCollider2D>();
 		gameObject.transform.SetParent(Data.game.deckPivot.transform);
 		gameObject.layer = LayerMask.NameToLayer("Cards");
 		
-		radius = 106;
+		radius = Data.cardRadius;
 		line = -1;
 		edge = 0;
 		slot = -1;
@@ -40,7 +40,7 @@ public class Card : MonoBehaviour, IToucher {
 		rotationX = rotationY = rotationZ = 0;
 		// Each id gets a slightly different depth (1/52 per card), so the deck stacks without
 		// z-fighting.
-		SetPosition(-120 , -184, -100-id*1f/52);
+		SetPosition(Data.cardDeckOffsetX, Data.cardDeckOffsetY, Data.cardPosDeckZ-id*1f/Data.CARDS_TOTAL);
 	}
 	
 	public void SetZ (float _z) {
@@ -52,7 +52,7 @@ public class Card : MonoBehaviour, IToucher {
 	public void SetPosition (float _x, float _y, float _z = 0) {
 		// A z of exactly 0 means "unset" and maps to the deck depth of -100; a card can never be
 		// placed at z = 0.
-		gameObject.transform.position = new Vector3(_x,_y,(_z == 0) ? -100 : _z);
+		gameObject.transform.position = new Vector3(_x,_y,(_z == 0) ? Data.cardPosDeckZ : _z);
 	}
 	
 	/// <summary>
@@ -82,7 +82,7 @@ public class Card : MonoBehaviour, IToucher {
 		if (diff < -180) diff += 360;
 		if (diff >= 180) diff -= 360;
 		// Closes about six times the remaining gap per second, a frame-rate independent ease-out.
-		rotationZ += diff * 6 * Time.deltaTime;
+		rotationZ += diff * Data.cardMoveLineRatio * Time.deltaTime;
 		this.SetPosition(
 			radius * Mathf.Cos( (rotationZ + 90) * Mathf.Deg2Rad),
 			radius * Mathf.Sin( (rotationZ + 90) * Mathf.Deg2Rad),
@@ -110,8 +110,8 @@ public class Card : MonoBehaviour, IToucher {
 			box.enabled = true;
 			break;
 		case CardState.DEALING :
-			rotationX = 180;
-			rotationY = 5;
+			rotationX = Data.cardAX;
+			rotationY = Data.cardAY;
 			break;
 		case CardState.FLIPPING :
 			break;
@@ -120,8 +120,8 @@ public class Card : MonoBehaviour, IToucher {
 		case CardState.MOVE_BACK_FLIPPED :
 			break;
 		case CardState.MOVE_BACK_LINE :
-			rotationX = 180;
-			rotationY = 5;
+			rotationX = Data.cardAX;
+			rotationY = Data.cardAY;
 			break;
 		case CardState.HIDDEN :
 			break;
@@ -129,7 +129,7 @@ public class Card : MonoBehaviour, IToucher {
 			draggable = true;
 			Vector3 v = gameObject.transform.position;
 			// Drag depth -120 puts the card in front of the deck (-100) and ring (-110) cards.
-			v.z = -120;
+			v.z = Data.cardDragZ;
 			gameObject.transform.position = v;
 			break;
 		case CardState.INLINE_EDGE :
@@ -137,8 +137,8 @@ public class Card : MonoBehaviour, IToucher {
 			box.enabled = true;
 			break;
 		case CardState.INLINE_FIXED :
-			rotationX = 180;
-			rotationY = 5;
+			rotationX = Data.cardAX;
+			rotationY = Data.cardAY;
 			break;
 		}
 	}
@@ -241,7 +241,7 @@ public class Card : MonoBehaviour, IToucher {
 		// used in rotoCircle.
 		rotationZ = Mathf.Atan2(y,x) * Mathf.Rad2Deg - 90;
 		radius = Mathf.Sqrt(x * x + y * y);
-		SetPosition(x,y,-120);
+		SetPosition(x,y,Data.cardDragZ);
 		
 		Data.lineValid = -1;
 		Data.edgeValid = 0;
@@ -443,8 +443,8 @@ public class Card : MonoBehaviour, IToucher {
 	
 		float d = 0.5f;
 		
-		HOTween.To (gameObject.transform, d*.5f, "position", new Vector3(-96,-184,-200), false, EaseType.EaseInCubic, 0);
-		HOTween.To (gameObject.transform, d*.5f, "position", new Vector3(-72+r.x,-184+r.y,-100), false, EaseType.EaseOutCubic, d*.5f);
+		HOTween.To (gameObject.transform, d*.5f, "position", new Vector3(-96,Data.cardDeckOffsetY,-200), false, EaseType.EaseInCubic, 0);
+		HOTween.To (gameObject.transform, d*.5f, "position", new Vector3(-72+r.x,Data.cardDeckOffsetY+r.y,Data.cardPosDeckZ), false, EaseType.EaseOutCubic, d*.5f);
 		HOTween.To (this, d, new TweenParms().Prop("rotationY",180f).Ease(EaseType.EaseInOutExpo).IntId(id).OnComplete(
 			delegate() { 
 				Data.deckCounter--;
@@ -461,10 +461,10 @@ public class Card : MonoBehaviour, IToucher {
 		
 		float d = 0.5f;
 		
-		HOTween.To (gameObject.transform, d*.5f, "position", new Vector3(96,-184,-200), false, EaseType.EaseInCubic, 0);
+		HOTween.To (gameObject.transform, d*.5f, "position", new Vector3(96,Data.cardDeckOffsetY,-200), false, EaseType.EaseInCubic, 0);
 		// A card's depth in the pile depends on its id, 8/52 per card, so cards don't share a
 		// depth.
-		HOTween.To (gameObject.transform, d*.5f, "position", new Vector3(120,-184,-100 - (52-id)*8f/52), false, EaseType.EaseOutCubic, d*.5f);
+		HOTween.To (gameObject.transform, d*.5f, "position", new Vector3(120,Data.cardDeckOffsetY,Data.cardPosDeckZ - (Data.CARDS_TOTAL-id)*Data.cardThickness/Data.CARDS_TOTAL), false, EaseType.EaseOutCubic, d*.5f);
 		HOTween.To (this, d, new TweenParms().Prop("rotationY",180f, true).Ease(EaseType.EaseInOutExpo).IntId(id) );
 		Data.SfxPlayer.Play(SfxSample.PICK,false);
 	}
@@ -472,7 +472,7 @@ public class Card : MonoBehaviour, IToucher {
 	public void tweenMoveToSlot () {
 		tween = HOTween.To (gameObject.transform, 0.5f,
 			new TweenParms()
-				.Prop("position", new Vector3(-120 + (48*(4-slot)) , -184, -100), false)
+				.Prop("position", new Vector3(Data.cardDeckOffsetX + (Data.cardDeckStep*(4-slot)) , Data.cardDeckOffsetY, Data.cardPosDeckZ), false)
 				.Ease(EaseType.EaseOutCubic)
 				.IntId(id)
 		);
@@ -484,9 +484,9 @@ public class Card : MonoBehaviour, IToucher {
 		rotationZ = 0;
 
 		HOTween.To (gameObject.transform, _s*.5f, "position",
-			new Vector3(0,-184,-200), false, EaseType.EaseInCubic, _d);
+			new Vector3(0,Data.cardDeckOffsetY,-200), false, EaseType.EaseInCubic, _d);
 		HOTween.To (gameObject.transform, _s*.5f, "position",
-			new Vector3(-120,-184,-100 - (id) * 8f / 52), false, EaseType.EaseOutCubic, _d + _s*.5f);
+			new Vector3(Data.cardDeckOffsetX,Data.cardDeckOffsetY,Data.cardPosDeckZ - id * Data.cardThickness / Data.CARDS_TOTAL), false, EaseType.EaseOutCubic, _d + _s*.5f);
 		// A relative -360 turn on Y returns the card face-down while it flies back to the deck.
 		HOTween.To (this, _s, "rotationY", -360f, true, EaseType.EaseInOutExpo, _d);
 		
@@ -513,13 +513,13 @@ public class Card : MonoBehaviour, IToucher {
 
 		HOTween.To (this, d, 
 				"radius",
-				106f,
+				Data.cardRadius,
 				false,
 				EaseType.EaseOutBack,
 				0);
 		HOTween.To	(gameObject.transform.position, d,
 			"z",
-			-110f,
+			Data.cardPosRingZ,
 			false,
 			EaseType.Linear,
 			0);	
@@ -543,7 +543,7 @@ public class Card : MonoBehaviour, IToucher {
 		float d = 0.5f;
 		
 		HOTween.To (gameObject.transform, d, "position",
-			new Vector3(-120 + 48*(4-slot),-184,-100 -(52-id) *8f /52),
+			new Vector3(Data.cardDeckOffsetX + Data.cardDeckStep*(4-slot),Data.cardDeckOffsetY,Data.cardPosDeckZ -(Data.CARDS_TOTAL-id) *Data.cardThickness /Data.CARDS_TOTAL),
 			false,
 			EaseType.EaseOutCubic,
 			0);

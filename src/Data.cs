@@ -34,7 +34,7 @@ public class Data {
 
 	
 	/// <summary>
-	/// Ring radius; Card uses the literal 106 for the same value.
+	/// Ring radius.
 	/// </summary>
 	public const float cardRadius = 106;
 	public const float cardScale = .45f;

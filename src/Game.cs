@@ -17,10 +17,10 @@ public class Game : MonoBehaviour {
 	
 	private void Start () {
 		items = new List<CardObject>();
-		for (int suit = 0; suit < 4; ++suit) {
-			for (int rank = 0; rank < 13; ++rank) {
+		for (int suit = 0; suit < Data.SUITS; ++suit) {
+			for (int rank = 0; rank < Data.RANKS; ++rank) {
 				// Ids run 0..51, suit-major: suit 2, rank 5 gives 31.
-				int id = suit * 13 + rank;
+				int id = suit * Data.RANKS + rank;
 				GameObject itemGo = new GameObject("Card_" + id.ToString());
 				itemGo.AddComponent<Card>();
 				itemGo.GetComponent<Card>().MakeCard(suit);
@@ -59,14 +59,14 @@ public class Game : MonoBehaviour {
 	public void shuffle() {
 		// Fisher-Yates: each card swaps with itself or a later one, so every order is equally likely.
 		for (int i = 0; i < 51; ++i) {
-			int j = Random.Range(0, 52 - i);
+			int j = Random.Range(0, Data.CARDS_TOTAL - i);
 			CardObject tmp = items[i];
 			items[i] = items[i + j];
 			items[i + j] = tmp;
 		}
 		
 		flop = new DataList<CardObject>();
-		for (int k = 0; k < 52; ++k) {
+		for (int k = 0; k < Data.CARDS_TOTAL; ++k) {
 			Card card = items[k].GetCard();
 			// Card ids are reassigned to deck order; cardsTweening checks HOTween by this id, so
 			// ids must stay unique.
@@ -74,18 +74,18 @@ public class Game : MonoBehaviour {
 			flop.Add(items[k]);
 		}
 		
-		Data.deckCounter = 52;
+		Data.deckCounter = Data.CARDS_TOTAL;
 		
 		flip = new DataList<CardObject>();
 	}
 
 	public void deckReset() {
-		for (int f = 0; f < 52; ++f) {
+		for (int f = 0; f < Data.CARDS_TOTAL; ++f) {
 			Card card = flop[f].GetCard();
-			card.radius = 106f;
+			card.radius = Data.cardRadius;
 			// Z spreads the 52 cards over 8 units so later ids sit slightly further back: id 26
 			// gives -104.
-			card.SetPosition(-120f, -184f, -100f - (card.id * 8f / 52f));
+			card.SetPosition(Data.cardDeckOffsetX, Data.cardDeckOffsetY, Data.cardPosDeckZ - (card.id * Data.cardThickness / Data.CARDS_TOTAL));
 			card.SetAngles(0f, 0f, 0f, true);
 			card.SetState(CardState.HIDDEN);
 		}
@@ -114,14 +114,14 @@ public class Game : MonoBehaviour {
 
 		shuffle();
 		
-		for (int i = 0; i < 52; ++i) {
+		for (int i = 0; i < Data.CARDS_TOTAL; ++i) {
 			Card card = items[i].GetCard();
-			card.radius = 106f;
-			card.SetPosition(0f, -34f, -100f - (card.id * 8f / 52f));
+			card.radius = Data.cardRadius;
+			card.SetPosition(0f, -34f, Data.cardPosDeckZ - (card.id * Data.cardThickness / Data.CARDS_TOTAL));
 			card.SetAngles(0f, 0f, 0f, true);
 			// Fans all 52 cards evenly round the ring, about 6.92 degrees apart, starting at the
 			// top (90).
-			card.targetAngle = 90f - i * 360f / 52f;
+			card.targetAngle = 90f - i * 360f / Data.CARDS_TOTAL;
 			card.SetState(CardState.INLINE_FIXED);
 		}
 	}
@@ -413,7 +413,7 @@ public class Game : MonoBehaviour {
 			// between the non-empty lines.
 			float linesSum = Data.lines[0].size + Data.lines[1].size 
 							+ Data.lines[2].size + Data.lines[3].size;
-			float linesSumAngle = linesSum * 5f;
+			float linesSumAngle = linesSum * Data.cardAngleStep;
 		
 			// availableLines is never empty here while at least one line holds a card; with zero
 			// lines this would divide by zero.
@@ -421,11 +421,11 @@ public class Game : MonoBehaviour {
 			
 			// Line 0 is centred on the top by starting half its width to the left; each following
 			// non-empty line is placed one width plus one gap further clockwise.
-			float angleOffset = Data.lines[0].size * 5f / 2f;
+			float angleOffset = Data.lines[0].size * Data.cardAngleStep / 2f;
 			for (int i = 0; i < 4; ++i) {
 				Data.lines[i].angleOffset = angleOffset;
 				if (Data.lines[i].slots.Count > 0) {
-					angleOffset -= Data.lines[i].size * 5f;
+					angleOffset -= Data.lines[i].size * Data.cardAngleStep;
 					angleOffset -= freeAngle;
 				}
 			}

@@ -81,7 +81,7 @@ public class Line {
 		foreach (CardObject item in slots) {
 			Card card = item.GetCard();
 		    card.SetState(CardState.INLINE_FIXED);
-			card.targetAngle = angle + angleOffset - (counter++) * 360f / 52f;
+			card.targetAngle = angle + angleOffset - (counter++) * 360f / Data.CARDS_TOTAL;
 		}
     }
 
@@ -90,7 +90,7 @@ public class Line {
 			int index = slots.IndexOf(item);
 			// Index 0 sits at the base angle, then index n at (n+1)*5 degrees, leaving an extra
 			// gap after the first card.
-			item.GetCard().targetAngle = angle + angleOffset - ((index > 0 ? index+1 : 0) * 5f);
+			item.GetCard().targetAngle = angle + angleOffset - ((index > 0 ? index+1 : 0) * Data.cardAngleStep);
 		}
 	}
 	
