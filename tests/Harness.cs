@@ -63,7 +63,7 @@ public abstract class Harness {
 	}
 
 	/// <summary>A point on the ring at that angle.</summary>
-	protected static Vector3 Ring(float _angle) => new Vector3(106 * Mathf.Cos(_angle * Mathf.Deg2Rad), 106 * Mathf.Sin(_angle * Mathf.Deg2Rad), -100);
+	protected static Vector3 Ring(float _angle) => new Vector3(Data.cardRadius * Mathf.Cos(_angle * Mathf.Deg2Rad), Data.cardRadius * Mathf.Sin(_angle * Mathf.Deg2Rad), -100);
 
 	/// <summary>Takes the card with a finger (a line's end card on its outer side, clear of its
 	/// neighbour), moves the card's centre through the points, lets go, and waits for the deal.</summary>
