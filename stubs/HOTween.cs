@@ -65,7 +65,10 @@ namespace Holoville.HOTween {
 			Type type = target.GetType();
 			FieldInfo field = type.GetField(_name);
 			if (field != null) field.SetValue(target, Value(field.FieldType, _numbers));
-			else type.GetProperty(_name).SetValue(target, Value(type.GetProperty(_name).PropertyType, _numbers));
+			else {
+				PropertyInfo property = type.GetProperty(_name);
+				property.SetValue(target, Value(property.PropertyType, _numbers));
+			}
 		}
 
 		static float Ease(EaseType _ease, float _t) {
